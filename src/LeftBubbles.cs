@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows remaining container bubbles; normalColor is not read, normal shows white.
+/// Shows remaining container bubbles in normalColor, or emptyColor when none are left.
 /// </summary>
 public class LeftBubbles : MonoBehaviour
 {
@@ -17,6 +17,6 @@ public class LeftBubbles : MonoBehaviour
         int left = game.level.maxBubbles - game.level.bubbles.Count;
 
         leftBubbles.text = $"{left}";
-        leftBubbles.color = left <= 0 ? emptyColor : Color.white;
+        leftBubbles.color = left <= 0 ? emptyColor : normalColor;
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// OR of its inputs, or AND when all is set, negated by inverted. Empty list: OR gives inverted,
-/// AND gives !inverted... but the fallthrough returns false for OR with inverted set.
+/// AND gives !inverted.
 /// </summary>
 public class LogicValueProvider : ValueProvider
 {
@@ -28,7 +28,7 @@ public class LogicValueProvider : ValueProvider
                 }
             }
             // Reached only when no input short-circuited.
-            return (all && !inverted);
+            return all ? !inverted : inverted;
         }
     }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Picks a random index in [0, skins.Length); Build on the Skin is not called here.
+/// Picks a random index in [0, skins.Length) and builds the Skin to show it.
 /// </summary>
 public class SkinRandomizer : MonoBehaviour
 {
@@ -15,5 +15,6 @@ public class SkinRandomizer : MonoBehaviour
     public void Build()
     {
         skin.skin = Random.Range(0, skin.skins.Length);
+        skin.Build();
     }
 }
