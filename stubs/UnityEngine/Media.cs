@@ -14,10 +14,7 @@ namespace UnityEngine
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
     }
 
-    public class Sprite : Object
-    {
-        public Sprite(string name) { this.name = name; }
-    }
+    public class Sprite : Object { }
 
     public class AudioSource : Behaviour
     {

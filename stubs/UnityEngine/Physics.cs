@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration }
 
     public class Rigidbody : Component
     {
@@ -17,17 +17,8 @@ namespace UnityEngine
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
 
-        /// <summary>Force and Acceleration act over the next fixed step; Impulse and VelocityChange at once.</summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: acceleration += force / mass; break;
-                case ForceMode.Acceleration: acceleration += force; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
+        /// <summary>Acts over the next fixed step; Force is divided by mass.</summary>
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => acceleration += mode == ForceMode.Force ? force / mass : force;
 
         public void MovePosition(Vector3 position) => this.position = position;
     }
