@@ -72,7 +72,7 @@ public static class Scenes
         var label = Label("LeftBubbles", hud);
         var left = label.gameObject.AddComponent<LeftBubbles>();
         left.leftBubbles = label.gameObject.AddComponent<TMPTextAdaptor>();
-        left.normalColor = Color.white;
+        left.normalColor = Color.green;
         left.emptyColor = Color.red;
         hud.guns = new[] { "Container gun", "Sticky gun", "Needle gun", "Wind gun" }.Select(e => Obj(e, hud.transform)).ToArray();
         foreach (var icon in hud.guns) icon.AddComponent<Image>();
@@ -160,6 +160,7 @@ public static class Scenes
 
         var wind = Gun("Wind gun", player.head, null);
         wind.staticInstance = true;
+        wind.holdToFire = true;
         wind.bullet1Prefab = WindBullet("Push", wind.point, 1000f);
         wind.bullet2Prefab = WindBullet("Pull", wind.point, -1000f);
         var needleGun = Gun("Needle gun", player.head, needle);
