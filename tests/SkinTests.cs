@@ -36,4 +36,13 @@ public class SkinTests
         Assert.Equal(0, other.skin);
         Assert.Equal(new[] { true, true, true }, Shown(other));
     }
+
+    [Fact]
+    public void RandomizerShowsTheSkinItPicks()
+    {
+        var skin = MakeSkin("hat", 4);
+        new GameObject("Randomizer").AddComponent<SkinRandomizer>().skin = skin;
+        Engine.Frame();
+        Assert.Equal(Enumerable.Range(0, 4).Select(i => i == skin.skin), Shown(skin));
+    }
 }
