@@ -150,8 +150,9 @@ namespace UnityEngine
         /// <summary>Integrates bodies, pushes them out of solid colliders, then sends OnTriggerEnter for new trigger contacts.</summary>
         internal static void Step(float dt)
         {
-            var bodies = Object.FindObjectsOfType<Rigidbody>().Where(b => !b.isKinematic).ToList();
-            foreach (var body in Object.FindObjectsOfType<Rigidbody>())
+            var all = Object.FindObjectsOfType<Rigidbody>();
+            var bodies = all.Where(b => !b.isKinematic).ToList();
+            foreach (var body in all)
             {
                 if (!body.isKinematic)
                 {
