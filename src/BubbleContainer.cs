@@ -65,11 +65,12 @@ public class BubbleContainer : Bubble
         if (Time.time - startTime < stickAfter) return;
         if (containable != null) return;
 
-        containable = collider?.attachedRigidbody?.GetComponent<Containable>();
+        var found = collider?.attachedRigidbody?.GetComponent<Containable>();
         // Kinematic bodies are skipped, so an object already held by another bubble cannot be
         // taken.
-        if (containable != null && collider.attachedRigidbody != null && !collider.attachedRigidbody.isKinematic)
+        if (found != null && collider.attachedRigidbody != null && !collider.attachedRigidbody.isKinematic)
         {
+            containable = found;
             transform.position = containable.transform.position;
             containable.rb.isKinematic = true;
             // Kinematic plus child of the bubble makes the object ride along without fighting the

@@ -205,13 +205,20 @@ public class GameTests
         Assert.True(crate.rb.isKinematic && crate.colliders[0].isTrigger);
         Assert.Same(bubble.transform, crate.transform.parent);
         Assert.Same(bubble.rb, weld.connectedBody);
+        (bubble.rb.velocity, bubble.transform.position) = (Vector3.zero, new Vector3(0.2f, 1.4f, 3f));
+        Hold(KeyCode.Mouse0, 1);
+        Engine.Frames(30);
+        var second = Object.FindObjectsOfType<BubbleContainer>().Single(e => e != bubble);
+        second.Burst();
+        Engine.Frame();
+        Assert.True(crate.rb.isKinematic && crate.transform.parent == bubble.transform);
 
         bubble.Burst();
         Engine.Frame();
         Assert.True(bubble == null && crate != null && crate.transform.parent == null);
         Assert.False(crate.rb.isKinematic || crate.colliders[0].isTrigger);
         Assert.Same(crate.rb, weld.connectedBody);
-        Assert.Equal(new[] { "spawn", "burst" }, game.audioSource.played.Select(e => e.name));
+        Assert.Equal(new[] { "spawn", "spawn", "burst", "burst" }, game.audioSource.played.Select(e => e.name));
     }
 
     [Fact]
