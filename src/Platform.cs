@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -23,10 +24,11 @@ public class Platform : MonoBehaviour
         {
             // The box has no rotation argument, so it is axis aligned even on a turned platform.
             var colliders = Physics.OverlapBox(area.transform.position, area.size / 2f);
+            var moved = new HashSet<Rigidbody>();
             foreach (var item in colliders)
             {
                 // Kinematic bodies, including held objects, are skipped.
-                if (item.attachedRigidbody != null && !item.attachedRigidbody.isKinematic)
+                if (item.attachedRigidbody != null && !item.attachedRigidbody.isKinematic && moved.Add(item.attachedRigidbody))
                 {
                     item.attachedRigidbody.position += movement;
                 }

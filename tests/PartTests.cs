@@ -48,11 +48,14 @@ public class PartTests
         platform.area = moving.gameObject.AddComponent<BoxCollider>();
         (platform.area.size, platform.area.isTrigger) = (new Vector3(2, 2, 2), true);
         var body = new GameObject("Box", typeof(BoxCollider)).AddComponent<Rigidbody>();
-        (body.useGravity, body.position) = (false, new Vector3(0, 0.5f, 0));
+        (body.useGravity, body.position) = (false, new Vector3(0, 0.5f, -0.6f));
+        var twoColliders = new GameObject("Crate", typeof(BoxCollider), typeof(SphereCollider)).AddComponent<Rigidbody>();
+        (twoColliders.useGravity, twoColliders.position) = (false, new Vector3(0, 0.5f, 0.6f));
 
         Engine.Frames(60);
         Assert.Equal(2f, moving.transform.position.x, 1);
         Assert.Equal(2f, body.position.x, 1);
+        Assert.Equal(2f, twoColliders.position.x, 1);
         on.inverted = false;
         Engine.Frames(30);
         Assert.Equal(1f, moving.transform.position.x, 1);
