@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour
     {
         // MovePosition sets walking directly, so input does not build momentum.
         rb.MovePosition(rb.position + moveAxis * speed * Time.fixedDeltaTime);
-        rb.AddForce(Vector3.down * gravity * Time.fixedDeltaTime, ForceMode.Acceleration);
+        rb.AddForce(Vector3.down * gravity, ForceMode.Acceleration);
 
         var velocity = rb.velocity;
         // Multiplies by drag times fixedDeltaTime: 0.9×0.02 keeps about 1.8 % of horizontal

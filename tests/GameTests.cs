@@ -144,12 +144,14 @@ public class GameTests
         Assert.True(player.transform.position.x > 4f && Math.Abs(player.transform.position.z) < 0.01f);
 
         Hold(KeyCode.Space, 1);
-        Engine.Frames(30);
+        Engine.Frames(5);
         float rising = player.rb.velocity.y;
-        Assert.True(rising > 0f && player.transform.position.y > 2f);
+        Assert.True(rising > 0f && player.transform.position.y > 1.3f);
         Hold(KeyCode.Space, 1);
         Engine.Frames(2);
         Assert.True(player.rb.velocity.y < rising);
+        Engine.Frames(30);
+        Assert.Equal(1f, player.transform.position.y, 1);
 
         Input.mouseScrollDelta = new Vector2(0, -1);
         Engine.Frame();
