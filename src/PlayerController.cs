@@ -52,8 +52,9 @@ public class PlayerController : MonoBehaviour
         if (lookAngle.y > 180f) lookAngle.y -= 360f;
         if (lookAngle.z > 180f) lookAngle.z -= 360f;
 
-        lookAngle.x += -mouseAxis.y * rotationSpeed * Time.deltaTime;
-        lookAngle.y += mouseAxis.x * rotationSpeed * Time.deltaTime;
+        // Mouse deltas are per frame already; timeScale stops the look while paused.
+        lookAngle.x += -mouseAxis.y * rotationSpeed * Time.timeScale;
+        lookAngle.y += mouseAxis.x * rotationSpeed * Time.timeScale;
         // Roll is always forced to 0.
         lookAngle.z = 0f;
 

@@ -136,8 +136,8 @@ public class GameTests
     public void PlayerWalksAlongItsYawClampsPitchJumpsOnlyFromGroundAndCyclesGuns()
     {
         var player = Play().level.player;
-        Input.SetAxis("Mouse X", 540);
-        Input.SetAxis("Mouse Y", -1000);
+        Input.SetAxis("Mouse X", 9);
+        Input.SetAxis("Mouse Y", -10);
         Engine.Frame();
         Assert.Equal(89f, player.head.eulerAngles.x, 1);
         Hold(KeyCode.W, 30);
@@ -253,7 +253,7 @@ public class GameTests
         Engine.Frames(30);
         Assert.True(bubble == null && needle == null);
 
-        Input.SetAxis("Mouse X", 1080);
+        Input.SetAxis("Mouse X", 18);
         Engine.Frame();
         Hold(KeyCode.Mouse0, 1);
         needle = Find<Needle>();
@@ -264,7 +264,7 @@ public class GameTests
 
         Find<Spike>().transform.position = new Vector3(0.3f, 1.3f, 2.5f);
         player.SetGun(1);
-        Input.SetAxis("Mouse X", 1080);
+        Input.SetAxis("Mouse X", 18);
         Engine.Frame();
         Hold(KeyCode.Mouse0, 1);
         Assert.NotNull(Find<BubbleSticky>());
