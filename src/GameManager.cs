@@ -66,10 +66,10 @@ public class GameManager : MonoBehaviour
 
     public static void LoadNextLevel()
     {
-        int activeBuid = SceneManager.GetActiveScene().buildIndex;
+        int activeBuildIndex = SceneManager.GetActiveScene().buildIndex;
         // Build index of the active scene, which Level sets to the level itself; past the last
         // scene returns to the menu.
-        int nextBuildIndex = activeBuid + 1 >= SceneManager.sceneCountInBuildSettings ? -1 : (activeBuid + 1);
+        int nextBuildIndex = activeBuildIndex + 1 >= SceneManager.sceneCountInBuildSettings ? -1 : (activeBuildIndex + 1);
         if (nextBuildIndex == -1)
         {
             MenuManager.LoadMenu();
